@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Windows;
+using AbCommons.Factories;
+using AbCommons.Helper;
+using AbCommons.Interfaces;
+using AbCommons.Models;
+using AbDefault;
+using WashFusion.Model;
+using WashFusion.View.Windows;
+
+namespace WashFusion
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : AbstractApplication
+    {
+
+        #region Properties
+
+        /// <inheritdoc />
+        public static new AppSettings Settings => AbstractApplication.Settings as AppSettings;
+        #endregion
+
+        /// <summary>
+        /// Settings-based app information, with the flags from EvaluateCompilerFeatureFlags always
+        /// written over it.
+        /// </summary>
+        protected override AppInformation CreateAppInformation()
+        {
+            return EvaluateCompilerFeatureFlags(AppInformationFactory.Create(WashFusion.Properties.Settings.Default.Properties, null));
+        }
+
+        protected override Window CreateMainWindow()
+        {
+            return new MainWindow();
+        }
+
+        /// <summary>
+        /// Never throws. A missing file, a null result from Load or any load exception all give a
+        /// default AppSettings, so startup goes on.
+        /// </summary>
+        protected override ISettings InitializeSettings(AppInformation appInformation)
+        {
+            var jsonPath = ApplicationPathHelper.GetApplicationJsonSettingsPath(appInformation);
+            AppSettings settings = new AppSettings();
+            try
+            {
+                if (File.Exists(jsonPath))
+                {
+                    settings = AppSettings.Load(jsonPath) ?? new AppSettings();
+                }
+            }
+            catch (Exception ex)
+            {
+                // Only logged. The defaults created above are returned instead.
+                Log.Error("Loading settings failed!", ex);
+            }
+            return settings;
+        }
+
+        /// <inheritdoc />
+        protected override void AppInitialization()
+        {
+
+        }
+
+        /// <summary>
+        ///     Sets the purpose and the feature flags of the given
+        ///     app information
+        /// </summary>
+        /// <param name="appInformation"></param>
+        /// <returns>Modified AppInformation</returns>
+        private static AppInformation EvaluateCompilerFeatureFlags(AppInformation appInformation)
+        {
+            // These values are fixed in code and replace whatever the factory set.
+            appInformation.Purpose = Purpose.Setup;
+
+            appInformation.Features.LiteRegistration = true;
+            appInformation.Features.Advertisements = true;
+            appInformation.Features.TipScreen = false;
+            appInformation.Features.Expires = false;
+
+            return appInformation;
+        }
+    }
+}
