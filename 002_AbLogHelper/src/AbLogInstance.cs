@@ -1,4 +1,4 @@
-using AbLog.Interfaces;
+using AbLog.Commons.Interfaces;
 
 namespace AbLogHelper
 {

@@ -1,5 +1,5 @@
 using System;
-using AlbeLix.Helper;
+using AbCommons.Helper;
 using RenvaZa.SocialNetworks;
 using RenvaZa.Utils.Exceptions;
 
