@@ -1,9 +1,11 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using FileFusion.View.Windows;
 using GuiUtils;
 using Shredder;
 using WashAndGo.Dialog;
+using WashFusion;
 using WinForms = System.Windows.Forms;
 
 namespace WashAndGo.Forms
@@ -72,6 +74,9 @@ namespace WashAndGo.Forms
                 m_showBrowserDialogText.Text = App.Settings.GetTranslatedString("forms.settings.show.browsers.dlg");
 
                 m_logs_text.Text = App.Settings.GetTranslatedString("forms.settings.logs");
+
+                m_autoStartTitle.Text = App.Settings.GetTranslatedString("dlg.forms.settings.autostart.title");
+                m_autoStartText.Text = App.Settings.GetTranslatedString("dlg.forms.settings.autostart.text");
                 //End Dialog text & title
 
 
@@ -167,6 +172,7 @@ namespace WashAndGo.Forms
             if (initQuestions.ShowDialog() == true)
             {
                 App.Settings.DoInitQuestions = false;
+                Update();
             }
         }
 
@@ -201,6 +207,7 @@ namespace WashAndGo.Forms
 
             m_showBrowserDialog.IsChecked = App.Settings.ShowBrowserActionDialog;
             m_showEmlDialog.IsChecked = App.Settings.ShowEmailClientActionDialog;
+            m_autoStart.IsChecked = App.Settings.StartSearchingOnStartUp;
 
             checkPassword();
             checkBackupPassword();
@@ -375,14 +382,12 @@ namespace WashAndGo.Forms
 
         private void m_logs_Click(object sender, RoutedEventArgs routedEventArgs)
         {
-            // The log folder sits under the roaming application-data folder.
-            var path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            // The log file lies in the program's data folder, where AbstractApplication writes it.
+            var path = AbCommons.Helper.ApplicationPathHelper.GetApplicationDataPath(App.AppInformation);
             if (!path.EndsWith("/"))
             {
                 path = path.Insert(path.Length, @"\");
             }
-            // The log subfolder is appended after a trailing separator has been ensured.
-            path = path.Insert(path.Length, @"Obrotia\WashAndGo\log\");
             // The folder path is passed to Helper.CreateProcess to open the log folder.
             Helper.CreateProcess(path);
         }

@@ -1,13 +1,15 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows;
 using AbCommons.Factories;
 using AbCommons.Helper;
 using AbCommons.Interfaces;
 using AbCommons.Models;
 using AbDefault;
+using AbLogHelper;
 using WashFusion.Model;
-using WashFusion.View.Windows;
+using FileFusion.View.Windows;
 
 namespace WashFusion
 {
@@ -63,7 +65,12 @@ namespace WashFusion
         /// <inheritdoc />
         protected override void AppInitialization()
         {
-
+            AbLogInstance.Instance = Log;
+            // The reminder task starts the program with -remind -silent: only the popup shows.
+            if (Environment.GetCommandLineArgs().Contains("-remind"))
+            {
+                new ReminderPopup().Show();
+            }
         }
 
         /// <summary>

@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using AbCommons.Helper;
 using AbCommons.Models;
+using AbDefault;
 
 namespace WashFusion.Model
 {
@@ -7,6 +13,59 @@ namespace WashFusion.Model
     /// </summary>
     public class AppSettings : BaseSettings
     {
+        /// <summary>
+        ///     Shows the tutorial when the main window has loaded; true at first start
+        /// </summary>
+        public bool ShowTutorial { get; set; } = true;
+
+        #region WashAndGo
+
+        /* The settings WashAndGo's Settings page reads and writes; the combo values start where Update can select them. */
+        public Shredder.Shredder.DeleteMethods DeleteMethod { get; set; } = Shredder.Shredder.DeleteMethods.Fast;
+        public bool UseBackups { get; set; } = true;
+        /* Weeks the backups are kept, 1 to 4 */
+        public int SaveBackups { get; set; } = 2;
+        /* Largest file backed up in GB, 0 (no limit) to 5 */
+        public int MaxFileSizeInGB { get; set; } = 1;
+        public string BackupFolder { get; set; } = Path.Combine(ApplicationPathHelper.GetApplicationDataPath(AbstractApplication.AppInformation), "Backups");
+        public string BackupPassword { get; set; } = string.Empty;
+        public bool HasBackupPassword => !string.IsNullOrEmpty(BackupPassword);
+        /* The start password */
+        public string Password { get; set; } = string.Empty;
+        public bool HasPassword => !string.IsNullOrEmpty(Password);
+        public WashAndGo.CloseBrowser.Actions BrowserAction { get; set; }
+        public bool ShowBrowserActionDialog { get; set; } = true;
+        public WashAndGo.CloseEmailClient.Actions EmailClientAction { get; set; }
+        public bool ShowEmailClientActionDialog { get; set; } = true;
+        public WashAndGo.Api.ProtocolsType ProtocolsType { get; set; }
+        public bool StartSearchingOnStartUp { get; set; }
+        /* True until the settings assistant (InitQuestions) has been answered */
+        public bool DoInitQuestions { get; set; } = true;
+        /* The folders kept out of the search (page SearchExceptions) */
+        public List<string> SearchExceptions { get; set; } = new List<string>();
+        /* The folders to clean (page CleaningRange) */
+        public List<string> CleaningRange { get; set; } = new List<string>();
+
+        /// <summary>
+        ///     Raised when the program's language changes
+        /// </summary>
+        public event EventHandler LanguageChanged;
+
+        public AppSettings()
+        {
+            AbstractApplication.Language.LanguageChanged += language => LanguageChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        ///     The string of the key from the program's string resources, null when the key is missing
+        /// </summary>
+        public string GetTranslatedString(string key)
+        {
+            return Application.Current.TryFindResource(key) as string;
+        }
+
+        #endregion
+
         /// <summary>
         ///     Loads setings from a given file path
         /// </summary>

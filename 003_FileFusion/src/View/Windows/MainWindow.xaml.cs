@@ -7,6 +7,8 @@ using FileFusion.View.Controls.Dialogs;
 using FileFusion.View.Views;
 using FileFusion.ViewModel.ViewModels;
 using FusionLogic.Models;
+using WashFusion;
+using WashFusion.ViewModel.ViewModels;
 using Storyboard = System.Windows.Media.Animation.Storyboard;
 
 namespace FileFusion.View.Windows;
@@ -64,6 +66,8 @@ public partial class MainWindow
         // The tutorial check waits for Loaded so the main window exists before the tutorial window
         // appears on top of it.
         Loaded += loaded;
+        // Closing while optimising asks first: the shutdown dialog is shown instead.
+        Closing += (sender, e) => { if (IsOptimizing) { e.Cancel = true; mediator.NotifyColleagues(MediatorToken.RaiseShutdownDialog); } };
     }
 
     /// <summary>
@@ -257,6 +261,9 @@ public partial class MainWindow
             case View.TrialExpertSettings:
                 currentView = new TrialExpertSettings();
                 break;
+            case View.Deduplicator:
+                currentView = new WashFusion.View.Views.DeduplicatorView();
+                break;
         }
 
         PageSwitcher.ShowPage(currentView);
@@ -280,6 +287,15 @@ public partial class MainWindow
             ((Storyboard)ToggleNaviButton.Template.Resources["RotateTo180"]).Begin(ToggleNaviButton,
                 ToggleNaviButton.Template);
         }
+    }
+
+    /// <summary>
+    /// SwitchToDialog shows the given page (an editor of the settings page) in the pageswitcher of the main window
+    /// </summary>
+    /// <param name="page"></param>
+    public static void SwitchToDialog(UserControl page)
+    {
+        ((MainWindow)Application.Current.MainWindow).PageSwitcher.ShowPage(page);
     }
 
     /// <summary>

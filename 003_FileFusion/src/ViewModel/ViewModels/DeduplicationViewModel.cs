@@ -5,7 +5,7 @@ using AbMft.FileSystemScanner;
 using FileFusion.Helper;
 using FileFusion.Model;
 using FileFusion.View.Controls;
-using FileFusion.ViewModel.Converter;
+using WashFusion.ViewModel.Converter;
 using FusionLogic.AsyncWorker;
 using FusionLogic.File_Comparison;
 using FusionLogic.Hardlink_Reversion.Models;

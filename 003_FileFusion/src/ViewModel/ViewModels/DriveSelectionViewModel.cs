@@ -111,7 +111,7 @@ namespace FileFusion.ViewModel.ViewModels {
             var config = new FusionConfiguration(ScanLocation.selectedDrivesAndFolders,
                                                      selected.ToArray(),
                                                      ReversionType.Simulation,
-                                                     ComparisonAlgorithm.ByByte,
+                                                     ComparisonAlgorithm.ByteToByte,
                                                      false, 4096, false, true, false);
 
             AbstractApplication.Log.Info("Restriction: Website -> go to TrialExpertSettingsView");

@@ -18,6 +18,8 @@ using System.Windows.Input;
 
 namespace FileFusion.ViewModel.ViewModels
 {
+    using View = FileFusion.Model.Enum.View;
+
     /// <summary>
     /// Backs the folder picker: holds the favourite folders, tracks which are ticked for scanning,
     /// and starts a folder scan or the expert settings view through the mediator.

@@ -9,6 +9,8 @@ using System.Windows.Input;
 
 namespace FileFusion.ViewModel.ViewModels
 {
+    using View = FileFusion.Model.Enum.View;
+
     /// <summary>
     /// Raised with the target view and an optional payload, such as a scan configuration or
     /// analytics, for the view to use.

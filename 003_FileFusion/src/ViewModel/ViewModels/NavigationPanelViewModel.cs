@@ -10,6 +10,8 @@ using System.Windows.Input;
 
 namespace FileFusion.ViewModel.ViewModels
 {
+    using View = FileFusion.Model.Enum.View;
+
     /// <summary>
     /// Shows the breadcrumb for the current view, re-reads it from resources when the language
     /// changes, and forwards navigation clicks to the mediator.
@@ -53,6 +55,7 @@ namespace FileFusion.ViewModel.ViewModels
             mediator = Mediator.Instance;
             mediator.Register(MediatorToken.UpdateBreadcrumb, UpdateBreadcrumb);
             ChangeViewCommand = new RelayCommand(ChangeView);
+            ToggleNavigationPanelCommand = new RelayCommand(ToggleNavPanel);
             Breadcrumb = (string)Application.Current.Resources["FileFusion.Navigation.Breadcrumb.OneClick"];
         }
 
@@ -104,6 +107,9 @@ namespace FileFusion.ViewModel.ViewModels
                     break;
                 case View.TrialExpired:
                     Breadcrumb = (string)Application.Current.Resources["FileFusion.Navigation.Breadcrumb.TrialExpired"];
+                    break;
+                case View.Deduplicator:
+                    Breadcrumb = (string)Application.Current.Resources["FileFusion.Navigation.Breadcrumb.Deduplicator"];
                     break;
             }
         }

@@ -11,6 +11,8 @@ using System.Windows.Input;
 
 namespace FileFusion.ViewModel.ViewModels
 {
+    using View = FileFusion.Model.Enum.View;
+
     /// <summary>
     /// Starts a scan of all locations in one step after checking whether the trial quota has run
     /// out.

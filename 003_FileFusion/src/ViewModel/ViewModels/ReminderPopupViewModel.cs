@@ -2,7 +2,7 @@ using System.Windows;
 using System.Globalization;
 using AbCommons.ViewModels;
 using FileFusion.Helper;
-using FileFusion.ViewModel.Converter;
+using WashFusion.ViewModel.Converter;
 
 namespace FileFusion.ViewModel.ViewModels
 {

@@ -5,7 +5,7 @@ using System.Globalization;
 using FusionLogic.Models;
 using AbCommons.ViewModels;
 using FileFusion.Helper;
-using FileFusion.ViewModel.Converter;
+using WashFusion.ViewModel.Converter;
 
 namespace FileFusion.ViewModel.ViewModels
 {
@@ -20,9 +20,8 @@ namespace FileFusion.ViewModel.ViewModels
             set { SetProperty(ref _isExpiredDescription, value); }
         }
 
-        public TrialExpiredViewModel()
+        public TrialExpiredViewModel() : this(null)
         {
-            init();
         }
 
         private void init()

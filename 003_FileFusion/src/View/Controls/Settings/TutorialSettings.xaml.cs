@@ -10,11 +10,17 @@ namespace FileFusion.View.Controls.Settings
     public partial class TutorialSettings : UserControl
     {
         /// <summary>
-        /// Only loads the XAML; there is no code-behind logic.
+        /// Binds the choice to App.Settings.ShowTutorial; the button opens the tutorial through the mediator.
         /// </summary>
         public TutorialSettings()
         {
             InitializeComponent();
+            ShowTutorialBox.DataContext = WashFusion.App.Settings;
+        }
+
+        private void OpenTutorial(object sender, System.Windows.RoutedEventArgs e)
+        {
+            Mediator.Instance.NotifyColleagues(MediatorToken.OpenTutorial);
         }
     }
 }
