@@ -321,5 +321,6 @@ public partial class MainWindow
         // Topmost is set after Show, so the tutorial stays above the main window once it is
         // visible.
         newWindow.Topmost = true;
+        IsTutorial = true;
     }
 }

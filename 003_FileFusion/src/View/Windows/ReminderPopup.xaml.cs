@@ -13,7 +13,7 @@ namespace FileFusion.View.Windows
             // Started by the reminder task, the main window stays hidden: then closing the popup ends the program.
             Closed += (sender, e) =>
             {
-                if (!Application.Current.MainWindow.IsVisible) Application.Current.Shutdown();
+                if (Application.Current.MainWindow?.IsVisible != true) Application.Current.Shutdown();
             };
         }
 

@@ -218,7 +218,7 @@ namespace FileFusion.ViewModel.ViewModels
             // View is a value type, so this check always passes.
             if (LastView.GetType() == typeof(View) )
             {
-
+                ActualView = LastView;
                 ViewChanged?.Invoke(LastView, null);
                 mediator.NotifyColleagues(MediatorToken.UpdateBreadcrumb, LastView);
             }

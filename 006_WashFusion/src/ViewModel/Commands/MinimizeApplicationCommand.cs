@@ -6,16 +6,20 @@ namespace WashFusion.ViewModel.Commands
 {
     public class MinimizeApplicationCommand : ICommand
     {
-        public event EventHandler CanExecuteChanged;
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
 
         /// <summary>
-        /// Raising CanExecuteChanged makes bound controls query again, so the minimise button turns
-        /// off while the window is minimised.
+        /// Asking the bound controls again turns the minimise button off while the window is
+        /// minimised; CommandManager asks again once it is restored.
         /// </summary>
         public void Execute(object parameter)
         {
             Application.Current.MainWindow.WindowState = WindowState.Minimized;
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+            CommandManager.InvalidateRequerySuggested();
         }
 
         public bool CanExecute(object parameter)
