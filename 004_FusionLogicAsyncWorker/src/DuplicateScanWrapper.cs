@@ -36,7 +36,8 @@ namespace FusionLogic
         {
             Configuration.ExtensionFilter = FilterList.DOCUMENTS;
             AsyncScanWorker worker = new AsyncScanWorker(Configuration, new Analytics(), log);
-            worker.ProgressUpdateEvent = ProgressUpdateEvent;
+            /* progress 0 only marks a folder walk starting: the comparing begins with the first report above 0 */
+            worker.ProgressUpdateEvent = (progress, analytics) => { if (progress > 0) ProgressUpdateEvent?.Invoke(progress, analytics); };
             worker.ProcessCancelEvent = ProcessCancelEvent;
             worker.NotifyForLongScanEvent = NotifyLongDurationEvent;
             worker.DuplicateScanFinishedEvent = DuplicateScanFinishedEvent;

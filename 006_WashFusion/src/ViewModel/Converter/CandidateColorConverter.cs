@@ -17,6 +17,8 @@ namespace WashFusion.ViewModel.Converter
         {
             //Order of Delivered Values: Current DeletionCandidate, CollectionView
             DeletionCandidate currentFile = values[0] as DeletionCandidate;
+            // A row that has left the list is handed WPF's placeholder item instead of a candidate.
+            if (currentFile == null) return Binding.DoNothing;
             DeletionCandidate previous = null;
             var collectionView = System.Windows.Data.CollectionViewSource.GetDefaultView(values[1]);
 

@@ -40,7 +40,7 @@ namespace AbAutostartManager.Model
                     definition.Triggers.Add(new DailyTrigger(TimeTrigger.DaysInterval) { StartBoundary = TimeTrigger.Start, Enabled = TimeTrigger.Enabled });
                 }
                 definition.Actions.Add(new ExecAction(ExecutablePath, Arguments, WorkingDirectory));
-                TaskService.Instance.RootFolder.RegisterTaskDefinition(TaskName, definition, TaskCreation.CreateOrUpdate, UserId);
+                TaskService.Instance.RootFolder.RegisterTaskDefinition(TaskName, definition, TaskCreation.CreateOrUpdate, UserId, null, TaskLogonType.InteractiveToken);
             }
         }
 
