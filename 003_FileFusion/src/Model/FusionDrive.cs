@@ -1,4 +1,4 @@
-using System.ComponentModel;
+using AbCommons.ViewModels;
 using System.IO;
 
 namespace FileFusion.Model
@@ -6,22 +6,16 @@ namespace FileFusion.Model
     /// <summary>
     /// A drive in the drive selection and whether it is ticked for the scan.
     /// </summary>
-    public class FusionDrive : INotifyPropertyChanged
+    public class FusionDrive : BaseViewModel
     {
         private bool _isSelected;
-
-        public event PropertyChangedEventHandler PropertyChanged;
 
         public DriveInfo Drive { get; set; }
 
         public bool IsSelected
         {
             get { return _isSelected; }
-            set
-            {
-                _isSelected = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsSelected)));
-            }
+            set { SetProperty(ref _isSelected, value); }
         }
     }
 }
