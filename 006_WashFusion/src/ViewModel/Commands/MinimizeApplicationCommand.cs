@@ -24,7 +24,8 @@ namespace WashFusion.ViewModel.Commands
 
         public bool CanExecute(object parameter)
         {
-            return Application.Current.MainWindow.WindowState != WindowState.Minimized;
+            // Once the main window has closed, WPF leaves MainWindow null; a requery must not throw then.
+            return Application.Current.MainWindow?.WindowState != WindowState.Minimized;
         }
     }
 }
