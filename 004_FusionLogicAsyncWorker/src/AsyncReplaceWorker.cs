@@ -565,9 +565,7 @@ namespace FusionLogic.AsyncWorker
 
                 }
 
-                // Progress uses the index before the increment, so the first entry reports 0 and
-                // the last with 4 entries reports 75; 100 is never reported here.
-                double progressPercentageDecimal = ((double)(i) / ReversionEntries.Count) * (double)100;
+                double progressPercentageDecimal = ((double)(i + 1) / ReversionEntries.Count) * (double)100;
                 worker.ReportProgress((int)Math.Round(progressPercentageDecimal, 0));
             }
         }

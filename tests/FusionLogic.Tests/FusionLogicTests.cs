@@ -168,11 +168,14 @@ namespace FusionLogic.Tests
             ReversionBackup backup = manager.LoadBackups().First();
 
             var done = new ManualResetEventSlim();
+            var complete = new ManualResetEventSlim();
             var worker = new AsyncReversionWorker(backup.Entries, Log);
-            worker.ReversionUpdateEvent = p => { };
+            // Reports arrive on the thread pool, so the last one sent, 100 %, is waited for.
+            worker.ReversionUpdateEvent = p => { if (p == 100) complete.Set(); };
             worker.ReversionCompletedEvent = () => done.Set();
             worker.Execute();
             Assert.True(done.Wait(TIMEOUT));
+            Assert.True(complete.Wait(TIMEOUT));
 
             foreach (var set in result)
             {
