@@ -19,8 +19,7 @@ namespace RenvaZa.SocialNetworks
 
         public sealed override void ComposeUrl()
         {
-            // Each value is URI-escaped by its setter, but & and = remain, so they can split
-            // parameters.
+            // Each value is escaped as a query value by its setter.
             ShareUrl = "http://pinterest.com/pin/create/button/?url=" +
                        LinkUrl +
                        "&media=" + ImageUrl +

@@ -49,9 +49,7 @@ namespace RenvaZa.SocialNetworks
             get { return _linkUrl; }
             set
             {
-                // EscapeUriString keeps reserved characters such as & and ?, escaping only spaces
-                // and non-ASCII.
-                if (value != null) _linkUrl = Uri.EscapeUriString(value);
+                if (value != null) _linkUrl = Uri.EscapeDataString(value);
             }
         }
 
@@ -63,7 +61,7 @@ namespace RenvaZa.SocialNetworks
             get { return _imageUrl; }
             set
             {
-                if (value != null) _imageUrl = Uri.EscapeUriString(value);
+                if (value != null) _imageUrl = Uri.EscapeDataString(value);
             }
         }
 
@@ -75,7 +73,7 @@ namespace RenvaZa.SocialNetworks
             get { return _title; }
             set
             {
-                if (value != null) _title = Uri.EscapeUriString(value);
+                if (value != null) _title = Uri.EscapeDataString(value);
             }
         }
 
@@ -89,7 +87,7 @@ namespace RenvaZa.SocialNetworks
             get { return _via; }
             set
             {
-                if (value != null) _via = Uri.EscapeUriString(value);
+                if (value != null) _via = Uri.EscapeDataString(value);
             }
         }
 
@@ -101,7 +99,7 @@ namespace RenvaZa.SocialNetworks
             get { return _message; }
             set
             {
-                if (value != null) _message = Uri.EscapeUriString(value);
+                if (value != null) _message = Uri.EscapeDataString(value);
             }
         }
 
@@ -114,7 +112,7 @@ namespace RenvaZa.SocialNetworks
             set
             {
                 // Assigning an escaped value again double-escapes it, turning %20 into %2520.
-                if (value != null) _description = Uri.EscapeUriString(value);
+                if (value != null) _description = Uri.EscapeDataString(value);
             }
         }
 

@@ -13,11 +13,10 @@ namespace RenvaZa.SocialNetworks
         {
             SocialNetwork = SocialNetwork.Tumblr;
 
-            // Contains, not StartsWith: a scheme appearing later in the link still cuts the first
-            // 8 or 7 characters.
-            if (linkUrl.Contains("https://"))
+            // Only a leading scheme is cut off.
+            if (linkUrl.StartsWith("https://"))
                 LinkUrl = linkUrl.Substring(8);
-            else if (linkUrl.Contains("http://"))
+            else if (linkUrl.StartsWith("http://"))
                 LinkUrl = linkUrl.Substring(7);
             else
                 LinkUrl = linkUrl;
