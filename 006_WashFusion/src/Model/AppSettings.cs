@@ -20,17 +20,25 @@ namespace WashFusion.Model
 
         #region WashAndGo
 
-        /* The settings WashAndGo's Settings page reads and writes; the combo values start where Update can select them. */
+        /// <summary>
+        ///     The delete method WashAndGo's Settings page offers; it and the other combo values start where Update can select them
+        /// </summary>
         public Shredder.Shredder.DeleteMethods DeleteMethod { get; set; } = Shredder.Shredder.DeleteMethods.Fast;
         public bool UseBackups { get; set; } = true;
-        /* Weeks the backups are kept, 1 to 4 */
+        /// <summary>
+        ///     Weeks the backups are kept, 1 to 4
+        /// </summary>
         public int SaveBackups { get; set; } = 2;
-        /* Largest file backed up in GB, 0 (no limit) to 5 */
+        /// <summary>
+        ///     Largest file backed up in GB, 0 (no limit) to 5
+        /// </summary>
         public int MaxFileSizeInGB { get; set; } = 1;
         public string BackupFolder { get; set; } = Path.Combine(ApplicationPathHelper.GetApplicationDataPath(AbstractApplication.AppInformation), "Backups");
         public string BackupPassword { get; set; } = string.Empty;
         public bool HasBackupPassword => !string.IsNullOrEmpty(BackupPassword);
-        /* The start password */
+        /// <summary>
+        ///     The start password
+        /// </summary>
         public string Password { get; set; } = string.Empty;
         public bool HasPassword => !string.IsNullOrEmpty(Password);
         public WashAndGo.CloseBrowser.Actions BrowserAction { get; set; }
@@ -39,11 +47,17 @@ namespace WashFusion.Model
         public bool ShowEmailClientActionDialog { get; set; } = true;
         public WashAndGo.Api.ProtocolsType ProtocolsType { get; set; }
         public bool StartSearchingOnStartUp { get; set; }
-        /* True until the settings assistant (InitQuestions) has been answered */
+        /// <summary>
+        ///     True until the settings assistant (InitQuestions) has been answered
+        /// </summary>
         public bool DoInitQuestions { get; set; } = true;
-        /* The folders kept out of the search (page SearchExceptions) */
+        /// <summary>
+        ///     The folders kept out of the search (page SearchExceptions)
+        /// </summary>
         public List<string> SearchExceptions { get; set; } = new List<string>();
-        /* The folders to clean (page CleaningRange) */
+        /// <summary>
+        ///     The folders to clean (page CleaningRange)
+        /// </summary>
         public List<string> CleaningRange { get; set; } = new List<string>();
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using FileFusion.Model.Mediator;
@@ -66,8 +67,7 @@ public partial class MainWindow
         // The tutorial check waits for Loaded so the main window exists before the tutorial window
         // appears on top of it.
         Loaded += loaded;
-        // Closing while optimising asks first: the shutdown dialog is shown instead.
-        Closing += (sender, e) => { if (IsOptimizing) { e.Cancel = true; mediator.NotifyColleagues(MediatorToken.RaiseShutdownDialog); } };
+        Closing += closing;
     }
 
     /// <summary>
@@ -152,6 +152,20 @@ public partial class MainWindow
         {
             App.Log.Info("Show Tutorial");
             ShowTutorial();
+        }
+    }
+
+    /// <summary>
+    /// closing keeps the MainWindow open while optimising and raises the ShutdownDialog instead, which asks first
+    /// </summary>
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    private void closing(object sender, CancelEventArgs e)
+    {
+        if (IsOptimizing)
+        {
+            e.Cancel = true;
+            mediator.NotifyColleagues(MediatorToken.RaiseShutdownDialog);
         }
     }
 
