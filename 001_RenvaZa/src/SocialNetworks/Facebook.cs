@@ -18,8 +18,6 @@ namespace RenvaZa.SocialNetworks
 
         public sealed override void ComposeUrl()
         {
-            // The link is appended unencoded as a query value, so its own query string merges into
-            // the sharer address.
             ShareUrl = "https://www.facebook.com/sharer/sharer.php?u=" + LinkUrl;
         }
 
@@ -45,7 +43,7 @@ namespace RenvaZa.SocialNetworks
             if (ShouldCopyMessageToClipboardOnClick)
             {
                 // Clipboard access requires an STA thread, as WPF does.
-                Clipboard.SetText(Description);
+                Clipboard.SetText(Uri.UnescapeDataString(Description));
                 CopiedDescriptionToClipboard = true;
             }
             else

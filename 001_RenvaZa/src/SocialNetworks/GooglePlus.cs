@@ -44,9 +44,7 @@ namespace RenvaZa.SocialNetworks
             // Copy to Clipboard if it's true
             if (ShouldCopyMessageToClipboardOnClick)
             {
-                // Description is stored URI-escaped, so the clipboard receives the escaped text,
-                // for example spaces as %20.
-                Clipboard.SetText(Description);
+                Clipboard.SetText(Uri.UnescapeDataString(Description));
                 CopiedDescriptionToClipboard = true;
             }
             else
