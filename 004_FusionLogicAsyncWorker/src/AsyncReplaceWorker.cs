@@ -227,7 +227,15 @@ namespace FusionLogic.AsyncWorker
          */
         private void WorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Cancelled)
+            if (e.Error != null)
+            {
+                // A run that ended on an error is reported like a cancelled one, not as finished.
+                this.IsCanceled = true;
+                this.Analytics.ReplacementCanceled = true;
+                this.log.Error("Replacement Operation failed: " + e.Error.Message);
+                CancelReplaceEvent(this.Analytics);
+            }
+            else if (e.Cancelled)
             {
                 // A trial stop also arrives as a cancellation, but it is reported as a normal
                 // finish: no cancel flags and no CancelReplaceEvent.
@@ -270,7 +278,7 @@ namespace FusionLogic.AsyncWorker
             Thread t = new Thread(CleanupFiles);
             t.Start();
 
-            // Raised after both cancelled and completed runs, once the backup is saved.
+            // Raised after cancelled, failed and completed runs, once the backup is saved.
             ReplaceDuplicatesFinishedEvent(this.Analytics);
         }
 
@@ -528,6 +536,15 @@ namespace FusionLogic.AsyncWorker
             // copy of the entry's source file.
             for (int i = 0; i < ReversionEntries.Count; i++)
             {
+                /*
+                 * Cancel processing
+                 */
+                if (worker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    break;
+                }
+
                 for (int k = 0; k < ReversionEntries[i].References.Count; k++)
                 {
                     if (!ReplaceFile(ReversionEntries[i].SourceFile, ReversionEntries[i].References[k]))
@@ -603,11 +620,13 @@ namespace FusionLogic.AsyncWorker
                 try
                 {
                     FileInfo file = new FileInfo(candidate);
+                    // The copy is made beside the candidate first, so a failed copy leaves the
+                    // candidate as it was; the false return then leads the caller to try a
+                    // different source.
+                    File.Copy(original, candidate + "_undo.tmp", true);
                     //delete just to be sure
                     file.Delete();
-                    // If the copy fails after the delete, the candidate path is left without a
-                    // file; the false return then leads the caller to try a different source.
-                    File.Copy(original, candidate, true);
+                    File.Move(candidate + "_undo.tmp", candidate);
 
                 }
                 catch (UnauthorizedAccessException e)

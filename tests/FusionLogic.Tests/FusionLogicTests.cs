@@ -85,6 +85,7 @@ namespace FusionLogic.Tests
             var done = new ManualResetEventSlim();
             var worker = new AsyncReplaceWorker(result, analytics, Config(), app, Log) { IsTrial = trial };
             worker.ReplaceDuplicatesUpdateEvent = (p, a) => { };
+            worker.CancelReplaceEvent = a => { };
             worker.ReplaceDuplicatesFinishedEvent = a => done.Set();
             worker.Execute();
             Assert.True(done.Wait(TIMEOUT));
@@ -183,6 +184,52 @@ namespace FusionLogic.Tests
                 Assert.All(set.Value.Prepend(set.Key), f => Assert.Equal(1, links.GetFileInfo(f.FullPath).NumberOfLinks));
                 Assert.All(set.Value, f => Assert.Equal(content, File.ReadAllBytes(f.FullPath)));
             }
+        }
+
+        [Fact]
+        public void AReplaceRunThatFailsIsReportedAsCanceled()
+        {
+            var (result, scanned) = Scan(Config());
+            /* an analytics object of an earlier run that already holds the first kept file */
+            scanned.ReplacedFiles.Add(result.First().Key.FullPath, new List<string>());
+
+            Assert.True(Replace(result, scanned, false).ReplacementCanceled);
+        }
+
+        [Fact]
+        public void UndoWithoutTheKeptFileRestoresEachReferenceFromAnother()
+        {
+            var (result, scanned) = Scan(Config());
+            Replace(result, scanned, false);
+            var set = result.Single(p => p.Value.Count == 2);
+            byte[] content = File.ReadAllBytes(set.Key.FullPath);
+            File.Delete(set.Key.FullPath);
+
+            var done = new ManualResetEventSlim();
+            var worker = new AsyncReversionWorker(new ReversionManager(app, Log).LoadBackups().First().Entries, Log);
+            worker.ReversionUpdateEvent = p => { };
+            worker.ReversionCompletedEvent = () => done.Set();
+            worker.Execute();
+            Assert.True(done.Wait(TIMEOUT));
+
+            Assert.All(set.Value, f => Assert.Equal(content, File.ReadAllBytes(f.FullPath)));
+        }
+
+        [Fact]
+        public void CancelEndsTheUndoAsCanceled()
+        {
+            var (result, scanned) = Scan(Config());
+            Replace(result, scanned, false);
+
+            var done = new ManualResetEventSlim();
+            var worker = new AsyncReversionWorker(new ReversionManager(app, Log).LoadBackups().First().Entries, Log);
+            worker.ReversionUpdateEvent = p => { };
+            worker.ReversionCompletedEvent = () => done.Set();
+            worker.Execute();
+            worker.Cancel();
+
+            Assert.True(done.Wait(TIMEOUT));
+            Assert.True(worker.IsCanceled);
         }
 
         [Fact]
