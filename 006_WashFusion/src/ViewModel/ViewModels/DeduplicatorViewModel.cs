@@ -148,7 +148,8 @@ namespace WashFusion.ViewModel.ViewModels
             scanWrapper.ScanForDuplicates();
             ProgressDescription = (string)Application.Current.Resources["WashFusion.Deduplication.Progress.Preperation"];
             DeleteFileCommand = new RelayCommand(DeleteFile);
-            BulkDeletionCommand = new RelayCommand(DeleteBulk);
+            // Off while a run is busy, as RunWorkerAsync would throw then.
+            BulkDeletionCommand = new RelayCommand(DeleteBulk, obj => !deletionWorker.IsBusy);
             CancelBulkDeletionCommand = new RelayCommand(CancelBulkDeletion);
             // The prompt can only be opened while at least one row is ticked.
             ConfirmationPromptCommand = new RelayCommand(ShowConfirmationPrompt, ItemCheck);
@@ -175,8 +176,7 @@ namespace WashFusion.ViewModel.ViewModels
             ConfirmationPromptVisibility = Visibility.Visible;
         }
         /// <summary>
-        /// RunWorkerAsync throws InvalidOperationException if a run is still busy. Cancellation is
-        /// off, so a started run always goes to the end.
+        /// Cancellation is off, so a started run always goes to the end.
         /// </summary>
         private void DeleteBulk(object obj)
         {
@@ -184,7 +184,7 @@ namespace WashFusion.ViewModel.ViewModels
             deletionWorker.RunWorkerAsync();
         }
         /// <summary>
-        /// A failed delete is only logged. The exception never leaves this handler.
+        /// A failed delete is only logged and the row stays. The exception never leaves this handler.
         /// </summary>
         private void DeleteFile(object obj)
         {
@@ -192,8 +192,8 @@ namespace WashFusion.ViewModel.ViewModels
             {
                 DeletionCandidate candidate = (DeletionCandidate)obj;
                 AbstractApplication.Log.Debug("Delete: " + candidate.CandidateFile.FullPath);
-                DuplicateCollection.Remove(candidate);
                 File.Delete(candidate.CandidateFile.FullPath);
+                DuplicateCollection.Remove(candidate);
             }
             catch (Exception ex)
             {
@@ -271,8 +271,8 @@ namespace WashFusion.ViewModel.ViewModels
                     if (DuplicateCollection[i].Delete)
                     {
                         AbstractApplication.Log.Debug("Delete: " + DuplicateCollection[i].CandidateFile.FullPath);
-                        tempCandidates.Add(DuplicateCollection[i]);
                         File.Delete(DuplicateCollection[i].CandidateFile.FullPath);
+                        tempCandidates.Add(DuplicateCollection[i]);
                         // Scaled by the position in the whole list, not by the number of ticked
                         // rows. Example: 200 rows, ticked row at index 49 gives 100 / 200 × 50 =
                         // 25.
@@ -280,9 +280,9 @@ namespace WashFusion.ViewModel.ViewModels
                         deletionWorker.ReportProgress((int)Math.Round(percentage));
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    AbstractApplication.Log.Error("File cannot be deleted " + ex.Message);
                 }
             }
             e.Result = true;
