@@ -37,9 +37,17 @@ namespace RenvaZa.Utils
                         {
                             if (e.Error == null)
                             {
-                                // A response that is not valid XML makes Parse throw inside the
-                                // completion handler, and no error event is raised.
-                                var xdoc = XDocument.Parse(Encoding.UTF8.GetString(e.Result));
+                                XDocument xdoc;
+                                try
+                                {
+                                    xdoc = XDocument.Parse(Encoding.UTF8.GetString(e.Result));
+                                }
+                                catch (System.Xml.XmlException ex)
+                                {
+                                    // A response that is not valid XML, such as an error page.
+                                    OnUploadError?.Invoke(fileName, "Error occurred during upload", ex);
+                                    return;
+                                }
                                 if (xdoc.Root != null && xdoc.Root.Name != "error")
                                 {
                                     var resultLink = xdoc.Root.Element("link");
