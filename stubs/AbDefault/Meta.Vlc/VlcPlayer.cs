@@ -12,7 +12,6 @@ namespace Meta.Vlc.Wpf
         private readonly MediaElement element = new MediaElement { LoadedBehavior = System.Windows.Controls.MediaState.Manual, UnloadedBehavior = System.Windows.Controls.MediaState.Manual };
         private readonly DispatcherTimer ticker = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(250) };
         private float reportedPosition = -1;
-        private bool reporting;
 
         public VlcPlayer()
         {
@@ -40,8 +39,6 @@ namespace Meta.Vlc.Wpf
         {
             get
             {
-                // While PositionChanged is raised, the value just reported, so writing it back does not seek.
-                if (reporting) return reportedPosition;
                 double total = VlcMediaPlayer.Media?.Duration.TotalMilliseconds ?? 0;
                 return total > 0 ? (float)(element.Position.TotalMilliseconds / total) : 0f;
             }
@@ -90,9 +87,7 @@ namespace Meta.Vlc.Wpf
         private void Tick()
         {
             reportedPosition = Position;
-            reporting = true;
             PositionChanged?.Invoke(this, EventArgs.Empty);
-            reporting = false;
             TimeChanged?.Invoke(this, EventArgs.Empty);
         }
     }

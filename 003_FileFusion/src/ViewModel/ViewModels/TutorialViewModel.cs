@@ -64,8 +64,8 @@ namespace FileFusion.ViewModel.ViewModels
     private float _mediaPosition;
 
     /// <summary>
-    /// Writes from the view seek the player unless a drag is active. Player ticks also come through
-    /// here, which writes back the value just read.
+    /// Writes from the view seek the player unless a drag is active. Player ticks set the field
+    /// only, so playback is not sought on every tick.
     /// </summary>
     public float MediaPosition
     {
@@ -265,7 +265,7 @@ namespace FileFusion.ViewModel.ViewModels
     {
       if (!IsPositionUpdateBlocked)
       {
-        MediaPosition = mediaPlayer.Position;
+        SetProperty(ref _mediaPosition, mediaPlayer.Position, nameof(MediaPosition));
       }
       else
       {
