@@ -9,6 +9,8 @@ namespace FileFusion.Model.Mediator
     {
         void Register(MediatorToken token, Action<object> callback);
 
+        void Unregister(MediatorToken token, Action<object> callback);
+
         void NotifyColleagues(MediatorToken token);
 
         void NotifyColleagues(MediatorToken token, object args);

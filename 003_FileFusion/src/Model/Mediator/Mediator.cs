@@ -29,6 +29,14 @@ namespace FileFusion.Model.Mediator
             }
         }
 
+        public void Unregister(MediatorToken token, Action<object> callback)
+        {
+            lock (callbacks)
+            {
+                if (callbacks.TryGetValue(token, out var list)) list.Remove(callback);
+            }
+        }
+
         public void NotifyColleagues(MediatorToken token)
         {
             NotifyColleagues(token, null);

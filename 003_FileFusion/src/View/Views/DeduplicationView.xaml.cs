@@ -24,8 +24,10 @@ public partial class DeduplicationView : UserControl
     {
         InitializeComponent();
         mediator = Mediator.Instance;
-        // Every new instance registers its own handler for the scan-complete token.
+        // Every new instance registers its own handler for the scan-complete token, and drops it
+        // once the view leaves the window.
         mediator.Register(MediatorToken.TriggerScanCompleteAnimation, TriggerScanFinishedAnimation);
+        Unloaded += (sender, e) => mediator.Unregister(MediatorToken.TriggerScanCompleteAnimation, TriggerScanFinishedAnimation);
 
         Loaded += ViewLoaded;
         DataContextChanged += StartScanning;
