@@ -86,14 +86,14 @@ public partial class MainWindow
     private void RaiseShutdownDialog(object obj)
     {
         // During optimization a close request only shows the confirmation dialog; otherwise the
-        // app exits at once with exit code 1.
+        // app exits at once.
         if (IsOptimizing)
         {
             CloseDialog.Visibility = Visibility.Visible;
         }
         else
         {
-            Application.Current.Shutdown(1);
+            Application.Current.Shutdown();
         }
     }
 

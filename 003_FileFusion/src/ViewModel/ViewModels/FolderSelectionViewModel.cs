@@ -52,9 +52,8 @@ namespace FileFusion.ViewModel.ViewModels
             set
             {
                 SetProperty(ref _selectedFolder, value);
-                // NewPath mirrors the chosen folder's full path; a null value would throw here
-                // after the property has already been set.
-                NewPath = value.Info.FullName;
+                // NewPath mirrors the chosen folder's full path; a cleared selection clears it.
+                NewPath = value?.Info.FullName;
             }
         }
 

@@ -126,8 +126,7 @@ namespace FileFusion.ViewModel.ViewModels
 
         private void ShutdownApplication(object obj)
         {
-            // Exits with code 1 instead of 0.
-            Application.Current.Shutdown(1);
+            Application.Current.Shutdown();
         }
 
         private void EclipseWindow(object obj)
