@@ -404,7 +404,7 @@ namespace WashAndGo.Forms
 
         private void m_setBackupFolder_Click(object sender, RoutedEventArgs e)
         {
-            WinForms.FolderBrowserDialog folderBrowserDialog = new WinForms.FolderBrowserDialog();
+            using WinForms.FolderBrowserDialog folderBrowserDialog = new WinForms.FolderBrowserDialog();
 
             // The dialog opens at the current backup folder. Cancelling leaves BackupFolder
             // unchanged.
