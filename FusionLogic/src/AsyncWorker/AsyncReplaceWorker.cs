@@ -194,7 +194,7 @@ namespace FusionLogic.AsyncWorker
                 /*
                  * State messaging
                  */
-                decimal progressPercentageDecimal = ((decimal)100 / Duplicates.Count) * (decimal)i;
+                decimal progressPercentageDecimal = 100m / Duplicates.Count * i;
                 // If PossibleSavings is zero this decimal division throws DivideByZeroException,
                 // which ends the worker with an error instead of a result.
                 decimal savings = ((decimal)(this.Analytics.ActualSavings) / (decimal)(this.Analytics.PossibleSavings)) * (decimal)100;
@@ -306,7 +306,7 @@ namespace FusionLogic.AsyncWorker
             /*
              * Create a temporary hardlink first, so we don't get into the situation where we could have the original file deleted, but the hardlink creation fails..
              */
-            string dummyFile = targetFile.FullPath;
+            string targetPath = targetFile.FullPath;
 
             if (sourceFile == null)
             {
@@ -315,10 +315,10 @@ namespace FusionLogic.AsyncWorker
             }
 
             // do not replace files, which are already hardlinks
-            if (hlWrapper.GetFileInfo(dummyFile).NumberOfLinks > 1)
+            if (hlWrapper.GetFileInfo(targetPath).NumberOfLinks > 1)
             {
-                this.log.Info(dummyFile + " is already a hardlink");
-                Analytics.SkippedFiles.Add(dummyFile);
+                this.log.Info(targetPath + " is already a hardlink");
+                Analytics.SkippedFiles.Add(targetPath);
                 return null;
             }
 
@@ -329,7 +329,7 @@ namespace FusionLogic.AsyncWorker
                 /*
                  * Create hardlinks and files in case of first file and hardlinked file exist.
                  */
-                if (this.hlWrapper.CreateHardlink(dummyFile + "_hl.tmp", sourceFile.FullPath))
+                if (this.hlWrapper.CreateHardlink(targetPath + "_hl.tmp", sourceFile.FullPath))
                 { 
                     try
                     {
@@ -337,25 +337,25 @@ namespace FusionLogic.AsyncWorker
                          * Replacing old files with hardlinks
                          * if the file does not exist, because of an error while deleting, the copying will fail.
                          */
-                        if (File.Exists(dummyFile) && File.Exists(dummyFile + "_hl.tmp"))
+                        if (File.Exists(targetPath) && File.Exists(targetPath + "_hl.tmp"))
                         {
                             // File.Replace swaps the temporary link into the duplicate's path in
                             // one step, so the duplicate is never deleted before a link to the
                             // kept copy exists; the old content is not kept because no backup path
                             // is given.
-                            File.Replace(dummyFile + "_hl.tmp", dummyFile, null);
+                            File.Replace(targetPath + "_hl.tmp", targetPath, null);
                         }
                     }
                     catch (Exception ex)
                     {
                         this.log.Error(ex.Message);
-                        this.log.Error("Replace File failed: " + dummyFile + "_hl.tmp to " + dummyFile);
-                        this.log.Info("Hardlink Creation failed for " + dummyFile);
+                        this.log.Error("Replace File failed: " + targetPath + "_hl.tmp to " + targetPath);
+                        this.log.Info("Hardlink Creation failed for " + targetPath);
 
                         try
                         {
-                            File.Delete(dummyFile + "_hl.tmp");
-                            Analytics.SkippedFiles.Add(dummyFile);
+                            File.Delete(targetPath + "_hl.tmp");
+                            Analytics.SkippedFiles.Add(targetPath);
                             return null;
                         }
                         catch(Exception ex2)
@@ -363,33 +363,33 @@ namespace FusionLogic.AsyncWorker
                             this.log.Fatal("Undo Process failed : " + ex2.Message);
                             // A temporary link that cannot be deleted here is queued for
                             // CleanupFiles, which runs only after the worker completes.
-                            filesToBeDeleted.Add(dummyFile + "_hl.tmp");
-                            Analytics.SkippedFiles.Add(dummyFile);
+                            filesToBeDeleted.Add(targetPath + "_hl.tmp");
+                            Analytics.SkippedFiles.Add(targetPath);
                             return null;
                         }
                     }
                 }
                 else
                 {
-                    this.log.Info("Failed to create hardlink:" + dummyFile);
-                    Analytics.SkippedFiles.Add(dummyFile);
+                    this.log.Info("Failed to create hardlink:" + targetPath);
+                    Analytics.SkippedFiles.Add(targetPath);
                     return null;
                 }
             }
             else
             {
                 this.log.Info("File is locked: " + sourceFile.FullPath);
-                Analytics.SkippedFiles.Add(dummyFile);
+                Analytics.SkippedFiles.Add(targetPath);
                 return null;
             }
 
             /*
              * Final ceck if hardlink is not existent.
              */
-            if (!File.Exists(dummyFile))
+            if (!File.Exists(targetPath))
             {
                 /** This should NEVER happen **/
-                this.log.Fatal(dummyFile + " does not exist anymore");
+                this.log.Fatal(targetPath + " does not exist anymore");
             }
 
             // Savings grow by the kept file's size for each replaced duplicate; this is the value
@@ -398,7 +398,7 @@ namespace FusionLogic.AsyncWorker
 
             // Returning the duplicate's path marks success; every failure path returns null, which
             // the caller checks with IsNullOrWhiteSpace.
-            return dummyFile;
+            return targetPath;
         }
 
 
@@ -582,8 +582,8 @@ namespace FusionLogic.AsyncWorker
 
                 }
 
-                double progressPercentageDecimal = ((double)(i + 1) / ReversionEntries.Count) * (double)100;
-                worker.ReportProgress((int)Math.Round(progressPercentageDecimal, 0));
+                double progressPercentage = (double)(i + 1) / ReversionEntries.Count * 100;
+                worker.ReportProgress((int)Math.Round(progressPercentage, 0));
             }
         }
 
