@@ -11,9 +11,6 @@ namespace Meta.Vlc
 
     public class MediaPlayerBufferingEventArgs : EventArgs
     {
-        public MediaPlayerBufferingEventArgs(float newCache) { NewCache = newCache; }
-        /// <summary>How much is buffered, in percent.</summary>
-        public float NewCache { get; }
     }
 
     public class MediaPlayerMediaChangedEventArgs : EventArgs

@@ -31,8 +31,8 @@ namespace Meta.Vlc
         {
             this.element = element;
             element.MediaEnded += (s, e) => SetState(MediaState.Ended);
-            element.BufferingStarted += (s, e) => Buffering?.Invoke(this, new MediaPlayerBufferingEventArgs((float)(element.BufferingProgress * 100)));
-            element.BufferingEnded += (s, e) => Buffering?.Invoke(this, new MediaPlayerBufferingEventArgs(100f));
+            element.BufferingStarted += (s, e) => Buffering?.Invoke(this, new MediaPlayerBufferingEventArgs());
+            element.BufferingEnded += (s, e) => Buffering?.Invoke(this, new MediaPlayerBufferingEventArgs());
             element.MediaOpened += (s, e) => VideoOutChanged?.Invoke(this, EventArgs.Empty);
         }
 

@@ -24,7 +24,7 @@ namespace FileFusion.ViewModel.ViewModels
     /// <summary>
     /// The volume saved at mute time and restored on unmute.
     /// </summary>
-    private int cached_temp_Volume;
+    private int cachedVolume;
     /// <summary>
     /// Slider fraction in 0..1 during a drag, written from the view.
     /// </summary>
@@ -125,12 +125,12 @@ namespace FileFusion.ViewModel.ViewModels
     }
 
 
-    private bool _isLibraryLoading;
+    private bool _isMediaLoading;
 
     public bool IsMediaLoading
     {
-      get { return _isLibraryLoading; }
-      set { SetProperty(ref _isLibraryLoading, value); }
+      get { return _isMediaLoading; }
+      set { SetProperty(ref _isMediaLoading, value); }
     }
 
     public ICommand PlayCommand { get; set; }
@@ -162,7 +162,7 @@ namespace FileFusion.ViewModel.ViewModels
       PauseCommand = new RelayCommand(PauseMedia);
       PlayPauseCommand = new RelayCommand(PlayPauseMedia);
       // Stop is only enabled while the media is playing or paused.
-      StopCommand = new RelayCommand(StopMedia, (SelectedMediaItem) =>
+      StopCommand = new RelayCommand(StopMedia, obj =>
       (mediaPlayer.VlcMediaPlayer.State == MediaState.Playing || mediaPlayer.VlcMediaPlayer.State == MediaState.Paused));
 
       mediaPlayer.StateChanged += PlayerStateChanged;
@@ -222,7 +222,6 @@ namespace FileFusion.ViewModel.ViewModels
 
     private void PlayerBuffers(object sender, MediaPlayerBufferingEventArgs e)
     {
-      var cacheValue = e.NewCache;
     }
 
     private void MediaChangedInPlayer(object sender, MediaPlayerMediaChangedEventArgs e)
@@ -291,11 +290,11 @@ namespace FileFusion.ViewModel.ViewModels
     {
       if (mediaPlayer.IsMute)
       {
-        cached_temp_Volume = mediaPlayer.Volume;
+        cachedVolume = mediaPlayer.Volume;
         mediaPlayer.Volume = 0;
       }
       else
-        mediaPlayer.Volume = cached_temp_Volume;
+        mediaPlayer.Volume = cachedVolume;
     }
 
     private void SoundMutedChanged(object sender, EventArgs e)
