@@ -31,7 +31,7 @@ namespace WashAndGo.Forms
         {
             // This is a fixed offset in device-independent pixels. If the layout above the backup
             // section changes, the view lands somewhere else.
-            oldSettingsScrollViewer.ScrollToVerticalOffset(410);
+            m_settingsScrollViewer.ScrollToVerticalOffset(410);
         }
 
         private void setLang()
@@ -282,9 +282,9 @@ namespace WashAndGo.Forms
             m_backupPasswordChange.IsEnabled = true;
             m_backupPasswordCreate.IsEnabled = true;
             m_backupPasswordDelete.IsEnabled = true;
-            stackPanel.Opacity = 1;
-            stackPanel1.Opacity = 1;
-            stackPanel2.Opacity = 1;
+            m_backupTimePanel.Opacity = 1;
+            m_backupSizePanel.Opacity = 1;
+            m_backupPasswordPanel.Opacity = 1;
         }
 
         private void m_useBackups_Unchecked(object sender, RoutedEventArgs e)
@@ -297,9 +297,9 @@ namespace WashAndGo.Forms
             m_backupPasswordChange.IsEnabled = false;
             m_backupPasswordCreate.IsEnabled = false;
             m_backupPasswordDelete.IsEnabled = false;
-            stackPanel.Opacity = 0.2;
-            stackPanel1.Opacity = 0.2;
-            stackPanel2.Opacity = 0.2;
+            m_backupTimePanel.Opacity = 0.2;
+            m_backupSizePanel.Opacity = 0.2;
+            m_backupPasswordPanel.Opacity = 0.2;
         }
 
         private void m_saveBackupsFor_SelectionChanged(object sender, SelectionChangedEventArgs e)

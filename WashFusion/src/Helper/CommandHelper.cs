@@ -22,7 +22,7 @@ namespace WashFusion.Helper
         /// <summary>
         ///     Provides MinimizeWindow command for MainWindow
         /// </summary>
-        public static readonly MinimizeApplicationCommand MinimzeApplication = new MinimizeApplicationCommand();
+        public static readonly MinimizeApplicationCommand MinimizeApplication = new MinimizeApplicationCommand();
 
         /// <summary>
         ///     Provides MaximizeWindow command for MainWindow
