@@ -29,9 +29,9 @@ namespace FileFusion.ViewModel.ViewModels {
     public class DeduplicationViewModel : BaseViewModel {
         private Model.Mediator.IMediator mediator;
 
-        private FusionLogic.AsyncWorker.AsyncScanWorker scanWorker;
+        private AsyncScanWorker scanWorker;
 
-        private FusionLogic.AsyncWorker.AsyncReplaceWorker replaceWorker;
+        private AsyncReplaceWorker replaceWorker;
 
         private Stopwatch watch;
 
@@ -41,7 +41,7 @@ namespace FileFusion.ViewModel.ViewModels {
 
         private FusionConfiguration fusionConfig;
 
-        private FusionLogic.Models.Analytics _analytics;
+        private Analytics _analytics;
 
         private FileInfo _currentComparisonFile;
 
@@ -156,7 +156,7 @@ namespace FileFusion.ViewModel.ViewModels {
             set { SetProperty(ref _scanHint, value); }
         }
 
-        public int CurrentfileComparisonCount {
+        public int CurrentFileComparisonCount {
             get => _currentFileComparisonCount;
             set { SetProperty(ref _currentFileComparisonCount, value); }
         }
@@ -179,7 +179,7 @@ namespace FileFusion.ViewModel.ViewModels {
         /// </summary>
         private string _currentScanSource = string.Empty;
 
-        public FusionLogic.Models.Analytics Analytics {
+        public Analytics Analytics {
             get => _analytics;
             set {
                 SetProperty(ref _analytics, value);
@@ -240,7 +240,7 @@ namespace FileFusion.ViewModel.ViewModels {
 
             timer.Tick += timerTick;
 
-            Analytics = new FusionLogic.Models.Analytics();
+            Analytics = new Analytics();
             ExecuteScanProcessCommand = new RelayCommand(ExecuteScanProcess);
             CancelScanProcessCommand = new RelayCommand(CancelScanProcess);
             ExecuteReplaceCommand = new RelayCommand(ExecuteReplaceProcess);
@@ -252,11 +252,9 @@ namespace FileFusion.ViewModel.ViewModels {
             // The worker receives the same Analytics instance that the timer writes TotalTime
             // into, so elapsed time and scan counters accumulate on one object.
             scanWorker = new AsyncScanWorker(this.fusionConfig, Analytics, AbstractApplication.Log);
-            scanWorker.ProgressUpdateEvent = new AsyncScanWorker.ScanProgressEvent(updateScanEvent);
-            scanWorker.DuplicateScanFinishedEvent = new AsyncScanWorker.ScanFinishedEvent(finishedScanEvent);
-            scanWorker.ProcessCancelEvent = new AsyncScanWorker.ScanCancelEvent(cancelScanEvent);
-            // Assigned directly instead of wrapped in a delegate constructor like the others; the
-            // effect is the same.
+            scanWorker.ProgressUpdateEvent = updateScanEvent;
+            scanWorker.DuplicateScanFinishedEvent = finishedScanEvent;
+            scanWorker.ProcessCancelEvent = cancelScanEvent;
             scanWorker.NotifyForLongScanEvent = LongScanNotificationEvent;
         }
 
@@ -289,7 +287,7 @@ namespace FileFusion.ViewModel.ViewModels {
 
             mediator.NotifyColleagues(Model.Mediator.MediatorToken.TriggerScanCompleteAnimation);
             // ScanProgress is reset to 0 so the same progress bar now shows replacement progress.
-            CurrentOperationStatus = CurrentOperationStatus = (string)Application.Current.Resources["FileFusion.Deduplication.VM.OperationStatus.Replace"];
+            CurrentOperationStatus = (string)Application.Current.Resources["FileFusion.Deduplication.VM.OperationStatus.Replace"];
             ScanProgress = 0;
             CurrentScanSource = string.Empty;
             PulsateAnimation.ContinuePulsating();
@@ -303,9 +301,9 @@ namespace FileFusion.ViewModel.ViewModels {
             replaceWorker = new AsyncReplaceWorker(scanResult, Analytics, this.fusionConfig, AbstractApplication.AppInformation, AbstractApplication.Log);
             // Cancellation of replacement reuses the scan cancel handler, so both phases are
             // released the same way.
-            replaceWorker.CancelReplaceEvent = new AsyncReplaceWorker.CancelReplaceProcessEvent(cancelScanEvent);
-            replaceWorker.ReplaceDuplicatesUpdateEvent = new AsyncReplaceWorker.ReplaceDuplicateProgressEvent(UpdateReplacement);
-            replaceWorker.ReplaceDuplicatesFinishedEvent = new AsyncReplaceWorker.ReplaceDuplicateFinishedEvent(FinishedReplacement);
+            replaceWorker.CancelReplaceEvent = cancelScanEvent;
+            replaceWorker.ReplaceDuplicatesUpdateEvent = UpdateReplacement;
+            replaceWorker.ReplaceDuplicatesFinishedEvent = FinishedReplacement;
 
             replaceWorker.IsTrial = true;
             AbstractApplication.Log.Info("is Trialversion");

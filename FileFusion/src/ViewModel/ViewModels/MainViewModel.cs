@@ -84,7 +84,7 @@ namespace FileFusion.ViewModel.ViewModels
         {
             mediator = Mediator.Instance;
             mediator.Register(MediatorToken.ChangeView, ChangeView);
-            mediator.Register(MediatorToken.ChangeToScanView, ChangetoScanViewWithSource);
+            mediator.Register(MediatorToken.ChangeToScanView, ChangeToScanViewWithSource);
             mediator.Register(MediatorToken.ChangeViewToExpertSettings, ChangeToExpertSettingsViewWithSource);
             mediator.Register(MediatorToken.ChangeToReportView, ChangeToReportView);
             mediator.Register(MediatorToken.ChangeToLastView, ChangeToLastView);
@@ -143,13 +143,13 @@ namespace FileFusion.ViewModel.ViewModels
         /// Only remembers the previous view; ActualView stays unchanged, so a later "back" returns
         /// to whatever preceded the last plain view change.
         /// </summary>
-        private void ChangetoScanViewWithSource(object config)
+        private void ChangeToScanViewWithSource(object config)
         {
             LastView = ActualView;
             // The exact type check rejects subclasses, and a null payload would throw here.
             if (config.GetType() == typeof(FusionConfiguration))
             {
-                ViewChanged?.Invoke(View.Deduplication, (FusionConfiguration)config);
+                ViewChanged?.Invoke(View.Deduplication, config);
             }
 
         }
@@ -159,7 +159,7 @@ namespace FileFusion.ViewModel.ViewModels
         {
             if (analytics.GetType() == typeof(Analytics))
             {
-                ViewChanged?.Invoke(View.Report, (Analytics)analytics);
+                ViewChanged?.Invoke(View.Report, analytics);
             } else
             {
                 // Any payload that is not Analytics still opens the report, just without data.
@@ -184,7 +184,7 @@ namespace FileFusion.ViewModel.ViewModels
         {
             if (analytics.GetType() == typeof(Analytics))
             {
-                ViewChanged?.Invoke(View.TrialExpired, (Analytics)analytics);
+                ViewChanged?.Invoke(View.TrialExpired, analytics);
             }
             else
             {

@@ -82,7 +82,7 @@ namespace FileFusion.ViewModel.ViewModels
 
             currentView = (View)obj;
 
-            switch ((View) obj)
+            switch (currentView)
             {
                 case View.OneClick:
                     Breadcrumb = (string)Application.Current.Resources["FileFusion.Navigation.Breadcrumb.OneClick"];

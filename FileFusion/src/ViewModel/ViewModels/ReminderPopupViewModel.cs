@@ -33,10 +33,9 @@ namespace FileFusion.ViewModel.ViewModels
             // string.Format throws.
             if (HistorySavings > 0)
             {
-                var infotmp = Application.Current.TryFindResource("FileFusion.Reminder.SaveHistorySpace") as string;
                 ByteConverter byteConverter = new ByteConverter();
                 string savedSpace = (string)byteConverter.Convert(HistorySavings, typeof(string), null, CultureInfo.CurrentCulture);
-                InfoText = string.Format(infotmp, savedSpace);
+                InfoText = string.Format(Application.Current.TryFindResource("FileFusion.Reminder.SaveHistorySpace") as string, savedSpace);
             }
             else
             {

@@ -46,7 +46,7 @@ namespace WashFusion.ViewModel.Converter
                 }
                 else
                 {
-                    return val + " " + units[unitId].ToString();
+                    return val + " " + units[unitId];
                 }
             }
             else
@@ -68,7 +68,7 @@ namespace WashFusion.ViewModel.Converter
                 }
                 else
                 {
-                    return val + " " + units[unitId].ToString();
+                    return val + " " + units[unitId];
                 }
             }
         }
