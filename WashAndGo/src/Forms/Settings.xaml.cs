@@ -386,7 +386,7 @@ namespace WashAndGo.Forms
             var path = AbCommons.Helper.ApplicationPathHelper.GetApplicationDataPath(App.AppInformation);
             if (!path.EndsWith("/"))
             {
-                path = path.Insert(path.Length, @"\");
+                path += @"\";
             }
             // The folder path is passed to Helper.CreateProcess to open the log folder.
             Helper.CreateProcess(path);
@@ -412,9 +412,8 @@ namespace WashAndGo.Forms
 
             if (folderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                string selectedPath = folderBrowserDialog.SelectedPath;
                 // Only a confirmed OK result replaces the stored folder.
-                App.Settings.BackupFolder = selectedPath;
+                App.Settings.BackupFolder = folderBrowserDialog.SelectedPath;
             }
         }
 
@@ -428,7 +427,7 @@ namespace WashAndGo.Forms
             App.Settings.ShowEmailClientActionDialog = false;
         }
 
-        private void MBrowserActionSelectionchanged(object sender, SelectionChangedEventArgs e)
+        private void MBrowserActionSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // The action is picked by comparing the item text with the current translation, not by
             // index. When the list is cleared, AddedItems is empty and nothing is stored.
